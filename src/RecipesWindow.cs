@@ -31,6 +31,7 @@ public class RecipesWindow : MonoBehaviour {
     bool isInitialized;
 
     public PlayerData pdata;
+    public CraftingRecipe selectedRecipe;
 
 
     void Start () {
