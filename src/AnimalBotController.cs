@@ -279,7 +279,7 @@ public class AnimalBotController : MonoBehaviour {
 							_runSpeed = moveSpeed;
 						}
 					}
-					else if (currentDistance < distToFollow && isAggressive == BotAggressiveness.Weak)
+					else if (currentDistance < distToFollow && isAggressive == BotAggressiveness.Flee)
 					{
 						transform.rotation = Quaternion.Euler(new Vector3(0, _tq.eulerAngles.y, 0));
 						transform.rotation = Quaternion.LookRotation(_playerTrf.position - transform.position, Vector3.up);

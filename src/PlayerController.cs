@@ -33,6 +33,7 @@ public class PlayerController : MonoBehaviour {
 		money = PlayerPrefs.HasKey("money")?PlayerPrefs.GetInt("money"):300;
 		
 		UpdateScore();
+		StartCoroutine(UpdateWGUIALL());
 	}
 	public void GetHit(int damage){
 		getHitSound.Play();
@@ -44,8 +45,7 @@ public class PlayerController : MonoBehaviour {
 	}
 	IEnumerator UpdateWGUIALL(){
 		yield return new WaitForSeconds(0.25f);
-		// Needs at least seven entries in both wtxt and wc.weapons.
-		for(int i=0;i<7;i++){
+		for(int i=0;i<wc.weapons.Length;i++){
 			wtxt[i].text = wc.weapons[i].bulletsInMag.ToString()+"/"+(wc.weapons[i].bulletsMag*wc.weapons[i].bulletsMagSize).ToString();
 		}
 	}

@@ -54,9 +54,7 @@ public class RecipesWindow : MonoBehaviour {
     {
         DeleteChildrens(recipesGridTrf);
 
-        // On first activation OnEnable runs before Start, so isStarted keeps the first enable from
-        // building the list.
-        if (!isInitialized && isStarted)
+        if (!isInitialized)
         {
             recipeItems = new List<RecipeItem>();
 
