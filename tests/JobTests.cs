@@ -147,6 +147,7 @@ public class JobTests
 		Assert.Equal(3, point.bots.Count);
 		Assert.Equal(point.bots, SpawnAnimalBot.Bots);
 		Assert.All(point.bots, b => Assert.Same(point, b.GetComponent<AnimalBotController>().parentSpawnPoint));
+		Assert.All(point.bots, b => Assert.Equal("Deer", b.name));
 	}
 
 	[Fact]
@@ -201,7 +202,7 @@ public class JobTests
 		Assert.Equal(0.272f, creator.transform.localScale.z);
 		Example.Do("place");
 		Assert.Equal(new Vector3(270, 135, 0).ToString(), creator.obj.transform.rotation.eulerAngles.ToString());
-		Assert.Equal(0, Held(ItemType.BWall));
+		Assert.False(InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.BWall));
 		Assert.Equal(ItemType.BWall, GameObject.Find("_BUILDSAVER").GetComponent<BuildSaver>().builds[1].it);
 		Assert.Equal(0, gc.btnCreator.transform.localScale.x);
 		creator.objtype = 5;
