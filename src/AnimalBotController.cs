@@ -113,6 +113,7 @@ public class AnimalBotController : MonoBehaviour {
 	private void ChangeState(BotState a)
 	{
 		state = a;
+		if (type == BotType.Fish) return;
 		if (state == BotState.Idle)
 		{
 			_animator.SetInteger("State", (int)state);
@@ -264,7 +265,7 @@ public class AnimalBotController : MonoBehaviour {
 						{
 							if (Vector3.Distance(_playerTrf.position, attackingPlace.transform.position) < distToAttack)
 							{
-								gameController.playerData.ChangeHealth(-Random.Range(damage / 2, damage));
+								gameController.playerData.ChangeHealth(-Random.Range(damage / 2, damage + 1));
 								PlaySound(soundAttack);
 								ChangeState(BotState.Attack);
 								canAttack = false;
@@ -321,7 +322,7 @@ public class AnimalBotController : MonoBehaviour {
 
 	void PlaySound(AudioClip clip)
 	{
-		if (hasSound)
+		if (hasSound && clip != null)
 		{
 			if (sound.clip == null || sound.clip.name != clip.name)
 			{

@@ -64,6 +64,13 @@ public class JobTests
 			Engine.Frames(50);
 			Assert.Equal(at, Bot(0).transform.position);
 		}
+		Time.timeScale = 1;
+		GameObject fish = new GameObject("BotFish");
+		fish.SetActive(false);
+		fish.AddComponent<AnimalBotController>().type = BotType.Fish;
+		fish.SetActive(true);
+		Engine.Frames(600);
+		Assert.NotEqual(new Vector3(0, 0, 0), fish.transform.position);
 	}
 
 	[Fact]
@@ -86,6 +93,13 @@ public class JobTests
 		Assert.True(Far(calm) < calmFar && Far(weak) > weakFar);
 		Engine.Frames(200);
 		Assert.InRange(pd.health, 1, 95);
+		int health = pd.health;
+		calm.damage = 1;
+		calm.hasSound = true;
+		calm.soundAttack = calm.soundDeath = new AudioClip();
+		Engine.Frames(200);
+		Assert.True(pd.health < health);
+		calm.GetHit(1);
 		calm.parentSpawnPoint.transform.position = new Vector3(200, 0, 0);
 		Engine.Frames(1);
 		Assert.Equal(BotAggressiveness.Calm, calm.isAggressive);
