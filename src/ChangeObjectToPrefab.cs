@@ -29,6 +29,7 @@ public class ChangeObjectToPrefab : MonoBehaviour {
 				GO.name = prefab.name;
 				GO.transform.parent = transform;
 				DestroyImmediate(objects[i].gameObject);
+				objects[i] = GO.transform;
 			}
 			doIt = false;
 		}
