@@ -110,9 +110,9 @@ public class AnimalBotController : MonoBehaviour {
 		}
 	}
 
-	private void ChangeState(BotState a)
+	private void ChangeState(BotState newState)
 	{
-		state = a;
+		state = newState;
 		if (type == BotType.Fish) return;
 		if (state == BotState.Idle)
 		{
@@ -340,7 +340,7 @@ public class AnimalBotController : MonoBehaviour {
 		GameController.Instance.PlayerXPAdd(50);
 		GameController.Instance.scores += 50;
 		gameController.playerData.counterKilled[(int)type]++;
-		GameObject.Find("GBNFlurry").GetComponent<TestScript>().pSetEventKeyVal("Kill Animal", ((Object)this.gameObject).name);
+		GameObject.Find("GBNFlurry").GetComponent<TestScript>().pSetEventKeyVal("Kill Animal", gameObject.name);
 		if (pickLootIntoInventory)
 		{
 			GameController.Instance.LootTheItem(lootType);
