@@ -17,7 +17,7 @@ public class BuildSaver : MonoBehaviour {
 
 	public Build[] builds;
 	public int currentNum;
-	int k;
+	int framesWaited;
 	GameObject g;
 
 	public void AddBuild(ItemType it, Transform tr)
@@ -79,13 +79,13 @@ public class BuildSaver : MonoBehaviour {
 
 	void Update()
 	{
-		if(k < 10)
+		if(framesWaited < 10)
 		{
-			k++;
+			framesWaited++;
 		}
-		else if(k == 10)
+		else if(framesWaited == 10)
 		{
-			k = 20;
+			framesWaited = 20;
 			LoadAllBuilds();
 		}
 
